@@ -13,7 +13,6 @@ public class GameController : MonoBehaviour {
 
     private static GameController sharedController;
     private Constants.GameState gameState;
-    private float gameTime;
     private float timeLeft;
     private Constants.AdventuresData adventuresData;
     private int[] targetKills;
@@ -35,8 +34,7 @@ public class GameController : MonoBehaviour {
     void Start()
     {
         gameState = Constants.GameState.kGameStateNotStarted;
-        gameTime = Controller.GetGameTime();
-        timeLeft = gameTime;
+        timeLeft = Controller.GetGameTime();
         if (IsAdventure())
         {
             adventuresData = Controller.GetAdventuresData();
@@ -106,6 +104,7 @@ public class GameController : MonoBehaviour {
     {
         gameState = Constants.GameState.kGameStateEnded;
         int number = Controller.adventureNumber;
+        int gameTime = Controller.GetGameTime();
         int stars = 1;
         if (timeLeft * 3 > gameTime * 2) stars = 3;
         else if (timeLeft * 3 > gameTime) stars = 2;

@@ -221,6 +221,7 @@ public class GameTests
 			attacks++;
 		}
 		Assert.Equal((100 + Controller.GetStrength() - 1) / Controller.GetStrength(), attacks);
+		host.Tap("Attack");
 		Assert.Equal(kills + 1, Controller.GetKills((int)Constants.EnemyType.kEnemySwallow));
 	}
 
@@ -265,7 +266,9 @@ public class GameTests
 		StartAdventure(1);
 		host.Tap("Play");
 		int coins = Controller.GetCurrency();
+		Kill(Constants.EnemyType.kEnemyCat);
 		Kill(Constants.EnemyType.kEnemySwallow);
+		Assert.False(host.IsShown("AdventuresPanel"));
 		Kill(Constants.EnemyType.kEnemySwallow);
 		Assert.Equal("Star Star Star", Stars());
 		Assert.Equal(3, Controller.GetLevelStars(1));
