@@ -14,9 +14,9 @@ public static class Controller {
     private static string killsKey = "Kkalsdklasdkasl";
     private static string currencyKey = "Mlksdlasksalklk";
     private static string totalCurrencyKey = "Tkasldasjdasj";
-    private static string strengthUpgradePrice = "Spdasl;dsalksadkl";
-    private static string speedUpgradePrice = "St;dsalksadkl";
-    private static string staminaUpgradePrice = "Sm;dsalksadkl";
+    private static string strengthUpgradePriceKey = "Spdasl;dsalksadkl";
+    private static string speedUpgradePriceKey = "St;dsalksadkl";
+    private static string staminaUpgradePriceKey = "Sm;dsalksadkl";
     private static string rainKey = "Rkawldsak";
     private static string playerAttackKey = "PAalsdkasldjsa";
     private static string dayTimeKey = "dKTlwadjkasjaskjd";
@@ -25,10 +25,10 @@ public static class Controller {
     private static string gamePlayCountKey = "GPKaldlwl;llk";
     private static string rewardVideoKey = "RVKlasdpqwell;;l;l";
 
+    public static int battleEnemyCount = 3;
     /// <summary>
     /// Number of adventures; the level numbers used below run from 1 to this value.
     /// </summary>
-    public static int battleEnemyCount = 3;
     public static int maxAdventures = 12;
     
     /// <summary>
@@ -167,17 +167,17 @@ public static class Controller {
 
     public static int GetStrengthUpgradePrice()
     {
-        return GetValue(strengthUpgradePrice);
+        return GetValue(strengthUpgradePriceKey);
     }
 
     public static int GetSpeedUpgradePrice()
     {
-        return GetValue(speedUpgradePrice);
+        return GetValue(speedUpgradePriceKey);
     }
 
     public static int GetStaminaUpgradePrice()
     {
-        return GetValue(staminaUpgradePrice);
+        return GetValue(staminaUpgradePriceKey);
     }
 
     public static int GetStrengthPoints()
@@ -315,17 +315,17 @@ public static class Controller {
     
     private static void UpdateStrengthUpgradePrice()
     {
-        DoubleAmount(strengthUpgradePrice, GetStrengthUpgradePrice());
+        DoubleAmount(strengthUpgradePriceKey, GetStrengthUpgradePrice());
     }
 
     private static void UpdateSpeedUpgradePrice()
     {
-        DoubleAmount(speedUpgradePrice, GetSpeedUpgradePrice());
+        DoubleAmount(speedUpgradePriceKey, GetSpeedUpgradePrice());
     }
 
     private static void UpdateStaminaUpgradePrice()
     {
-        DoubleAmount(staminaUpgradePrice, GetStaminaUpgradePrice());
+        DoubleAmount(staminaUpgradePriceKey, GetStaminaUpgradePrice());
     }
 
     /// <summary>
