@@ -39,7 +39,7 @@ public static class AdManager {
     /// Rewarded video state callback; only a completed view raises the completion event, an
     /// incomplete one grants nothing.
     /// </summary>
-    private static Heyzap.HZIncentivizedAd.AdDisplayListener listener = new Heyzap.HZIncentivizedAd.AdDisplayListener(delegate(string adState, string adTag)
+    private static Heyzap.HZIncentivizedAd.AdDisplayListener incentivizedListener = new Heyzap.HZIncentivizedAd.AdDisplayListener(delegate(string adState, string adTag)
                                                                                                                        {
         if (adState.Equals("show")) { }
         if (adState.Equals("hide")) { }
@@ -65,7 +65,7 @@ public static class AdManager {
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             Heyzap.HeyzapAds.start(heyzapPublisherId, Heyzap.HeyzapAds.FLAG_NO_OPTIONS);
-            Heyzap.HZIncentivizedAd.setDisplayListener(listener);
+            Heyzap.HZIncentivizedAd.setDisplayListener(incentivizedListener);
             Heyzap.HZInterstitialAd.setDisplayListener(interstialListener);
             CacheInterstial();
             CacheRewardedVideo();
