@@ -49,9 +49,7 @@ public class AdventuresPanel : MonoBehaviour {
             // must run at most once per panel instance or the names grow.
             for (int i = 0; i < stars.Length; i++)
             {
-                string spriteName = stars[i].spriteName;
-                if (i + 1 > totalStars) spriteName += "_Background";
-                stars[i].spriteName = spriteName;
+                if (i + 1 > totalStars) stars[i].spriteName += "_Background";
             }
         }
     }
